@@ -54,7 +54,7 @@ namespace PELVORIO.Entity{
         }
         internal void SetContentLink(String extension) {
             SystemConfig s = SystemConfig.Instance();
-            String sas = s.GetSaveItemContentPath() + "\\";
+            String sas = s.GetSaveItemContentPath() + Path.DirectorySeparatorChar;
             String name = System.Instance().getNumberImages().ToString();
             this.Name = name;
             this.ContentLink = sas+Name + extension;
@@ -112,8 +112,8 @@ namespace PELVORIO.Entity{
             if (content is String)
             {
                 FileInfo inform = new FileInfo((String)content);
-                if (File.Exists(SystemConfig.Instance().GetSaveItemContentPath() + "\\"+inform.Name)) {
-                    this.ContentLink = SystemConfig.Instance().GetSaveItemContentPath() + "\\"+inform.Name;
+                if (File.Exists(SystemConfig.Instance().GetSaveItemContentPath() + Path.DirectorySeparatorChar+inform.Name)) {
+                    this.ContentLink = SystemConfig.Instance().GetSaveItemContentPath() + Path.DirectorySeparatorChar+inform.Name;
                     this.TimeCreated = DateTime.Now;
                     this.Name = name;
                 }

@@ -283,7 +283,7 @@ namespace PELVORIO.Entity
             }
             
             FileName = filename;
-            String filePath = SystemConfig.Instance().GetSaveDirectoryPath()+"\\"+ SystemConfig.Instance().GetPortfolioDirectoryName()+ "\\" + filename;
+            String filePath = SystemConfig.Instance().GetSaveDirectoryPath()+Path.DirectorySeparatorChar+ SystemConfig.Instance().GetPortfolioDirectoryName()+ Path.DirectorySeparatorChar + filename;
             
             
             FileStream fs = new FileStream(filePath, FileMode.Create);
@@ -303,7 +303,7 @@ namespace PELVORIO.Entity
             try
             {
                 String localAppData = global::System.Environment.GetFolderPath(global::System.Environment.SpecialFolder.Personal);
-                String filePath = SystemConfig.Instance().GetSaveDirectoryPath() + "\\" + SystemConfig.Instance().GetPortfolioDirectoryName()+"\\"+ filename;
+                String filePath = SystemConfig.Instance().GetSaveDirectoryPath() + Path.DirectorySeparatorChar + SystemConfig.Instance().GetPortfolioDirectoryName()+Path.DirectorySeparatorChar+ filename;
 
                 FileStream fs = new FileStream(filePath, FileMode.Open);
                 BinaryFormatter formatter = new BinaryFormatter();

@@ -120,19 +120,19 @@ namespace PELVORIO.Entity
 
         public void SaveSystem()
         {
-            string saveDirectory = SavePath.GetSaveSerializablePath() + "\\" + root.GetName();
+            string saveDirectory = SavePath.GetSaveSerializablePath() + Path.DirectorySeparatorChar + root.GetName();
             FileStream filestrm = new FileStream(saveDirectory, FileMode.Create);
             BinaryFormatter binaryfmt = new BinaryFormatter();
             binaryfmt.Serialize(filestrm, TreeNodes);
             filestrm.Close();
 
-            string confDirectory = SavePath.GetSaveSerializablePath() + "\\" + nextImageNumberFileName;
+            string confDirectory = SavePath.GetSaveSerializablePath() + Path.DirectorySeparatorChar + nextImageNumberFileName;
             FileStream cstream = new FileStream(confDirectory, FileMode.Create);
             BinaryFormatter cfmt = new BinaryFormatter();
             binaryfmt.Serialize(cstream, TreeNodes);
             cstream.Close();
 
-            string saveFile = SavePath.GetSaveSerializablePath() + "\\" + portFolioFilename;
+            string saveFile = SavePath.GetSaveSerializablePath() + Path.DirectorySeparatorChar + portFolioFilename;
 
             FileStream filestrmFile = new FileStream(saveFile, FileMode.Create);
             BinaryFormatter binaryfmtFile = new BinaryFormatter();
@@ -272,19 +272,19 @@ namespace PELVORIO.Entity
                 }
 
 
-                string saveDirectory = SavePath.GetSaveSerializablePath() + "\\" + root.GetName();
+                string saveDirectory = SavePath.GetSaveSerializablePath() + Path.DirectorySeparatorChar + root.GetName();
                 FileStream filestrm = new FileStream(saveDirectory, FileMode.Open);
                 BinaryFormatter binaryfmt = new BinaryFormatter();
                 TreeNodes = (Hashtable)binaryfmt.Deserialize(filestrm);
                 filestrm.Close();
 
-                string confDirectory = SavePath.GetSaveSerializablePath() + "\\" + nextImageNumberFileName;
+                string confDirectory = SavePath.GetSaveSerializablePath() + Path.DirectorySeparatorChar + nextImageNumberFileName;
                 filestrm = new FileStream(confDirectory, FileMode.Open);
                 binaryfmt = new BinaryFormatter();
                 TreeNodes = (Hashtable)binaryfmt.Deserialize(filestrm);
                 filestrm.Close();
 
-                string saveFile = SavePath.GetSaveSerializablePath() + "\\" + portFolioFilename; ;
+                string saveFile = SavePath.GetSaveSerializablePath() + Path.DirectorySeparatorChar + portFolioFilename; ;
                 filestrm = new FileStream(saveFile, FileMode.Open);
                 binaryfmt = new BinaryFormatter();
                 portfolioNames = (IDictionary)binaryfmt.Deserialize(filestrm);

@@ -22,7 +22,7 @@ namespace PELVORIO.Entity
         /// </summary>
         private SystemConfig()
         {
-            this.SaveDirectoryPath =Directory.GetCurrentDirectory()+ "\\Data";
+            this.SaveDirectoryPath =Path.Combine(Directory.GetCurrentDirectory(), "Data");
             this.ItemContentDirectoryName = "Images";
             this.SerializableDircetoryName = "Serializable";
             this.PortfolioName = "Portfolios";
@@ -97,11 +97,11 @@ namespace PELVORIO.Entity
         }
         public String GetSaveSerializablePath()
         {
-            return this.SaveDirectoryPath + "\\" + SerializableDircetoryName;
+            return this.SaveDirectoryPath + Path.DirectorySeparatorChar + SerializableDircetoryName;
         }
         public String GetSavePortfolioPath()
         {
-            return this.SaveDirectoryPath + "\\" + PortfolioName;
+            return this.SaveDirectoryPath + Path.DirectorySeparatorChar + PortfolioName;
         }
         public String GetPortfolioDirectoryName() {
             return this.PortfolioName;
@@ -111,7 +111,7 @@ namespace PELVORIO.Entity
         }
         public String GetSaveItemContentPath()
         {
-            return this.SaveDirectoryPath + "\\" + ItemContentDirectoryName;
+            return this.SaveDirectoryPath + Path.DirectorySeparatorChar + ItemContentDirectoryName;
         }
         internal void SetItemContentDirectoryName(String name)
         {

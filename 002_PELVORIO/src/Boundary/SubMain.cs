@@ -63,7 +63,7 @@ namespace PELVORIO.Boundary
             if (loginForm.DialogResult == DialogResult.Cancel) return;
             if (loginForm.inputTextBox.Text.Equals("Teacher") && loginForm.passwordBox.Text.Equals("password"))
             {
-                loginForm.Dispose();
+                loginForm.Hide();
                 LoginSuccessful();
             }
             else

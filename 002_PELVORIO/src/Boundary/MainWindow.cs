@@ -1,0 +1,178 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using PELVORIO.Entity;
+
+namespace PELVORIO.Boundary
+{
+    public class MainWindow : System.Windows.Forms.Form
+    {
+        #region Windows Forms
+        ///<summary>
+        /// Required designer variable.
+        ///</summary>
+        private System.ComponentModel.IContainer components = null;
+        private MenuStrip menuStrip1;
+        private SplitContainer splitContainer1;
+        internal TreeView treeView1;
+        internal ListBox itemList;
+        internal PictureBox pictureBox1;
+        internal Label infoLabel;
+        internal TextBox commentBox;
+
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.menuStrip1 = new MenuStrip();
+            this.splitContainer1 = new SplitContainer();
+            this.treeView1 = new TreeView();
+            this.itemList = new ListBox();
+            this.pictureBox1 = new PictureBox();
+            this.infoLabel = new Label();
+            this.commentBox = new TextBox();
+            this.splitContainer1.Panel1.SuspendLayout();
+            this.splitContainer1.Panel2.SuspendLayout();
+            this.splitContainer1.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // splitContainer1
+            // 
+            this.splitContainer1.Dock = DockStyle.Fill;
+            this.splitContainer1.Panel1.Controls.Add(this.treeView1);
+            this.splitContainer1.Panel2.Controls.Add(this.pictureBox1);
+            this.splitContainer1.Panel2.Controls.Add(this.itemList);
+            this.splitContainer1.Panel2.Controls.Add(this.infoLabel);
+            this.splitContainer1.Panel2.Controls.Add(this.commentBox);
+            this.splitContainer1.Size = new System.Drawing.Size(900, 536);
+            this.splitContainer1.SplitterDistance = 220;
+            // 
+            // treeView1
+            // 
+            this.treeView1.Dock = DockStyle.Fill;
+            this.treeView1.PathSeparator = "/";
+            this.treeView1.HideSelection = false;
+            this.treeView1.AfterSelect += new TreeViewEventHandler(this.treeView1_AfterSelect);
+            // 
+            // itemList
+            // 
+            this.itemList.Dock = DockStyle.Left;
+            this.itemList.Width = 120;
+            this.itemList.SelectedIndexChanged += new EventHandler(this.itemList_SelectedIndexChanged);
+            // 
+            // pictureBox1
+            // 
+            this.pictureBox1.Dock = DockStyle.Fill;
+            this.pictureBox1.SizeMode = PictureBoxSizeMode.Zoom;
+            // 
+            // infoLabel
+            // 
+            this.infoLabel.Dock = DockStyle.Bottom;
+            this.infoLabel.Height = 50;
+            // 
+            // commentBox
+            // 
+            this.commentBox.Dock = DockStyle.Bottom;
+            // 
+            // MainWindow
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(900, 560);
+            this.Controls.Add(this.splitContainer1);
+            this.Controls.Add(this.menuStrip1);
+            this.MainMenuStrip = this.menuStrip1;
+            this.Name = "MainWindow";
+            this.Text = "PELVORIO";
+            this.splitContainer1.Panel1.ResumeLayout(false);
+            this.splitContainer1.Panel2.ResumeLayout(false);
+            this.splitContainer1.ResumeLayout(false);
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+        #endregion
+
+        #region Tree and Picture Events
+        private void treeView1_AfterSelect(Object sender, TreeViewEventArgs e)
+        {
+            shownItems.Clear();
+            itemList.Items.Clear();
+            IContainer container = SelectedContainer();
+            if (container == null)
+                return;
+            foreach (Item item in container.GetItems())
+            {
+                shownItems.Add(item);
+                itemList.Items.Add(item.GetName());
+            }
+        }
+        private void itemList_SelectedIndexChanged(Object sender, EventArgs e)
+        {
+            Item item = SelectedItem();
+            if (item == null)
+                return;
+            pictureBox1.Image = (Image)item.GetContent();
+            infoLabel.Text = "Student: " + item.GetStudent().GetName() + "\nCategory: " + item.GetCategory().GetName()
+                + "\nCreated: " + item.GetTime();
+            commentBox.Text = item.GetPermanentComment();
+        }
+        #endregion
+        #endregion
+
+        internal PELVORIO.Entity.System sys;
+        /// <summary>
+        /// The pictures listed in itemList, in the same order.
+        /// </summary>
+        private List<Item> shownItems = new List<Item>();
+
+        public MainWindow()
+        {
+            InitializeComponent();
+            sys = PELVORIO.Entity.System.Instance();
+            populateTree();
+        }
+
+        private void populateTree()
+        {
+            treeView1.Nodes.Clear();
+            treeView1.Nodes.Add(sys.GetTreeViewRoot());
+            treeView1.ExpandAll();
+        }
+
+        /// <summary>
+        /// The category or student selected in the tree, or null for a folder or nothing.
+        /// </summary>
+        internal IContainer SelectedContainer()
+        {
+            TreeNode node = treeView1.SelectedNode;
+            if (node == null || sys.isFolder(node.FullPath))
+                return null;
+            if (node.FullPath.StartsWith("System/Category/"))
+                return sys.GetCategory(node.FullPath);
+            return sys.GetStudent(node.FullPath);
+        }
+
+        internal Item SelectedItem()
+        {
+            if (itemList.SelectedIndex < 0)
+                return null;
+            return shownItems[itemList.SelectedIndex];
+        }
+    }
+}

@@ -1,0 +1,119 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace PELVORIO.Tests
+{
+    /// <summary>
+    /// Each test works in a new folder of its own, as if the program started there for the first time.
+    /// </summary>
+    static class Data
+    {
+        public static string Folder;
+
+        public static PELVORIO.Entity.System Fresh()
+        {
+            Folder = Path.Combine(Path.GetTempPath(), "pelvorio-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Folder);
+            Directory.SetCurrentDirectory(Folder);
+            return Restart();
+        }
+
+        /// <summary>Forgets what the running program holds, as closing and starting it again does.</summary>
+        public static PELVORIO.Entity.System Restart()
+        {
+            Reset(typeof(PELVORIO.Entity.System), "objectInstance");
+            Reset(typeof(PELVORIO.Entity.SystemConfig), "instance");
+            return PELVORIO.Entity.System.Instance();
+        }
+
+        static void Reset(Type type, string field)
+        {
+            type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+
+        public static string Jpeg(string name, int width, int height)
+        {
+            string file = Path.Combine(Folder, name + ".jpg");
+            using (Bitmap bitmap = new Bitmap(width, height))
+                bitmap.Save(file, ImageFormat.Jpeg);
+            return file;
+        }
+    }
+
+    /// <summary>
+    /// Answers the modal dialogs that an action opens, one after another, as a user would.
+    /// </summary>
+    static class Dialogs
+    {
+        /// <summary>
+        /// Runs the action; each dialog it opens is handed to the next answer, or closed when none is
+        /// left. Returns the type and title of each dialog, in the order they opened.
+        /// </summary>
+        public static List<string> Answer(Action action, params Action<Form>[] answers)
+        {
+            List<string> seen = new List<string>();
+            List<Form> handled = new List<Form>();
+            Timer timer = new Timer { Interval = 150 };
+            timer.Tick += delegate
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !handled.Contains(f));
+                if (dialog == null)
+                    return;
+                handled.Add(dialog);
+                seen.Add(dialog.GetType().Name + ": " + dialog.Text);
+                // Answered after this tick returns, since a dialog the answer opens needs the timer again.
+                Action<Form> answer = seen.Count <= answers.Length ? answers[seen.Count - 1] : Close;
+                dialog.BeginInvoke(answer, dialog);
+            };
+            timer.Start();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+            return seen;
+        }
+
+        public static readonly Action<Form> Close = form => form.DialogResult = DialogResult.Cancel;
+
+        public static Action<Form> Type(string text)
+        {
+            return form =>
+            {
+                ((PELVORIO.Boundary.InputForm)form).inputTextBox.Text = text;
+                form.DialogResult = DialogResult.OK;
+            };
+        }
+
+        /// <summary>Picks the node of a TreeForm at the given path below its top node, and confirms it.</summary>
+        public static Action<Form> Pick(string path)
+        {
+            return form =>
+            {
+                TreeView tree = ((PELVORIO.Boundary.TreeForm)form).treeView1;
+                tree.SelectedNode = Find(tree.Nodes[0], path);
+                form.DialogResult = DialogResult.OK;
+            };
+        }
+
+        public static TreeNode Find(TreeNode top, string path)
+        {
+            TreeNode node = top;
+            foreach (string name in path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+                node = node.Nodes.Cast<TreeNode>().First(n => n.Text == name);
+            return node;
+        }
+    }
+}
