@@ -237,8 +237,28 @@ namespace PELVORIO.Entity
         {
             if (folder == null) return;
 
-            TreeNodes.Remove(parentPath + "/" + folder.GetName().ToLower());
-            TreeNodes.Add(parentPath + "/" + newName.ToLower(), folder);
+            string oldPath = (parentPath + "/" + folder.GetName()).ToLower();
+            string newPath = (parentPath + "/" + newName).ToLower();
+            TreeNodes.Remove(oldPath);
+            try
+            {
+                TreeNodes.Add(newPath, folder);
+            }
+            catch (ArgumentException)
+            {
+                TreeNodes.Add(oldPath, folder);
+                throw new InvailidNameException("Cannot rename " + folder.GetName());
+            }
+            // The folder's contents move to keys under its new path.
+            foreach (string key in new ArrayList(TreeNodes.Keys))
+            {
+                if (key.StartsWith(oldPath + "/"))
+                {
+                    object node = TreeNodes[key];
+                    TreeNodes.Remove(key);
+                    TreeNodes[newPath + key.Substring(oldPath.Length)] = node;
+                }
+            }
         }
 
         internal bool findNode(string path)

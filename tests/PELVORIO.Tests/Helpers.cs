@@ -108,6 +108,41 @@ namespace PELVORIO.Tests
             };
         }
 
+        /// <summary>Picks the node of a TreeForm and presses its Create New button.</summary>
+        public static Action<Form> CreateNew(string path)
+        {
+            return form =>
+            {
+                TreeView tree = ((PELVORIO.Boundary.TreeForm)form).treeView1;
+                tree.SelectedNode = Find(tree.Nodes[0], path);
+                Button(form, "Create New...").PerformClick();
+                // A form that made a folder or a student stays open under Mono; the user then cancels it.
+                if (form.Visible && form.DialogResult != DialogResult.OK)
+                    form.DialogResult = DialogResult.Cancel;
+            };
+        }
+
+        public static Button Button(Control parent, string text)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                if (control is Button && control.Text == text)
+                    return (Button)control;
+                Button inside = Button(control, text);
+                if (inside != null)
+                    return inside;
+            }
+            return null;
+        }
+
+        /// <summary>Chooses a command of the main window's menu and answers the dialogs it opens.</summary>
+        public static List<string> Command(PELVORIO.Boundary.MainWindow window, string text, params Action<Form>[] answers)
+        {
+            ToolStripMenuItem item = window.menuStrip1.Items.Cast<ToolStripMenuItem>()
+                .SelectMany(menu => menu.DropDownItems.Cast<ToolStripItem>()).OfType<ToolStripMenuItem>().First(i => i.Text == text);
+            return Answer(() => item.PerformClick(), answers);
+        }
+
         public static TreeNode Find(TreeNode top, string path)
         {
             TreeNode node = top;

@@ -13,7 +13,8 @@ namespace PELVORIO.Boundary
         /// Required designer variable.
         ///</summary>
         private System.ComponentModel.IContainer components = null;
-        private MenuStrip menuStrip1;
+        internal MenuStrip menuStrip1;
+        private ToolStripMenuItem fileMenu;
         private SplitContainer splitContainer1;
         internal TreeView treeView1;
         internal ListBox itemList;
@@ -41,6 +42,7 @@ namespace PELVORIO.Boundary
         private void InitializeComponent()
         {
             this.menuStrip1 = new MenuStrip();
+            this.fileMenu = new ToolStripMenuItem("&File");
             this.splitContainer1 = new SplitContainer();
             this.treeView1 = new TreeView();
             this.itemList = new ListBox();
@@ -51,6 +53,13 @@ namespace PELVORIO.Boundary
             this.splitContainer1.Panel2.SuspendLayout();
             this.splitContainer1.SuspendLayout();
             this.SuspendLayout();
+            // 
+            // menuStrip1
+            // 
+            this.menuStrip1.Items.Add(this.fileMenu);
+            this.fileMenu.DropDownItems.Add("New &Category...", null, this.newCategory_Click);
+            this.fileMenu.DropDownItems.Add("New &Student...", null, this.newStudent_Click);
+            this.fileMenu.DropDownItems.Add("&Rename...", null, this.rename_Click);
             // 
             // splitContainer1
             // 
@@ -133,6 +142,48 @@ namespace PELVORIO.Boundary
             commentBox.Text = item.GetPermanentComment();
         }
         #endregion
+
+        #region Menu Events
+        private void newCategory_Click(Object sender, EventArgs e)
+        {
+            new TreeForm(TopNode("Category"), "new category").ShowDialog();
+            populateTree();
+        }
+        private void newStudent_Click(Object sender, EventArgs e)
+        {
+            new TreeForm(TopNode("Student"), "students").ShowDialog();
+            populateTree();
+        }
+        private void rename_Click(Object sender, EventArgs e)
+        {
+            TreeNode node = treeView1.SelectedNode;
+            if (node == null || node.Level < 2)
+            {
+                MessageBox.Show("Please select a folder, category or student to rename.");
+                return;
+            }
+            InputForm nameForm = new InputForm("create object");
+            nameForm.mainLabel.Text = "Please enter the new name";
+            nameForm.inputTextBox.Text = node.Text;
+            if (nameForm.ShowDialog() != DialogResult.OK)
+                return;
+            string path = node.FullPath;
+            try
+            {
+                if (sys.isFolder(path))
+                    sys.GetFolder(path).SetName(node.Parent.FullPath, nameForm.inputTextBox.Text);
+                else if (path.StartsWith("System/Category/"))
+                    sys.GetCategory(path).SetName(node.Parent.FullPath, nameForm.inputTextBox.Text);
+                else
+                    sys.GetStudent(path).SetName(node.Parent.FullPath, nameForm.inputTextBox.Text);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+            populateTree();
+        }
+        #endregion
         #endregion
 
         internal PELVORIO.Entity.System sys;
@@ -153,6 +204,17 @@ namespace PELVORIO.Boundary
             treeView1.Nodes.Clear();
             treeView1.Nodes.Add(sys.GetTreeViewRoot());
             treeView1.ExpandAll();
+        }
+
+        /// <summary>
+        /// The "Category" or "Student" node of the tree, for a TreeForm to clone.
+        /// </summary>
+        private TreeNode TopNode(string name)
+        {
+            foreach (TreeNode node in treeView1.Nodes[0].Nodes)
+                if (node.Text == name)
+                    return node;
+            return null;
         }
 
         /// <summary>

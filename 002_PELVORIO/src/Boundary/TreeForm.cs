@@ -160,7 +160,7 @@ namespace PELVORIO.Boundary
             {
                 InputForm createNewForm = new InputForm("create object");
                 createNewForm.mainLabel.Text = "Please enter a name";
-                if (sys.isFolder("System/" + treeView1.SelectedNode.FullPath))
+                if (treeView1.Nodes.Contains(treeView1.SelectedNode))
                     createNewForm.FormClosing += new FormClosingEventHandler(this.getObjNameFormFolder_FormClosing);
                 else
                     createNewForm.FormClosing += new FormClosingEventHandler(this.getObjNameFormCat_FormClosing);
@@ -215,7 +215,7 @@ namespace PELVORIO.Boundary
                     }
                     this.Close();
                 }
-                catch(ArgumentException )
+                catch(Exception ex) when (ex is ArgumentException || ex is InvailidNameException)
                 {
                     MessageBox.Show("Name invalid, Please enter a valid name not containing '\\' or '+' or '*'");
                     createNewButtonStudent_Click(sender, e);
