@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using PELVORIO.Entity;
 
@@ -60,6 +62,7 @@ namespace PELVORIO.Boundary
             this.fileMenu.DropDownItems.Add("New &Category...", null, this.newCategory_Click);
             this.fileMenu.DropDownItems.Add("New &Student...", null, this.newStudent_Click);
             this.fileMenu.DropDownItems.Add("&Rename...", null, this.rename_Click);
+            this.fileMenu.DropDownItems.Add("Add &Picture...", null, this.addPicture_Click);
             // 
             // splitContainer1
             // 
@@ -93,11 +96,12 @@ namespace PELVORIO.Boundary
             // infoLabel
             // 
             this.infoLabel.Dock = DockStyle.Bottom;
-            this.infoLabel.Height = 50;
+            this.infoLabel.Height = 64;
             // 
             // commentBox
             // 
             this.commentBox.Dock = DockStyle.Bottom;
+            this.commentBox.TextChanged += new EventHandler(this.commentBox_TextChanged);
             // 
             // MainWindow
             // 
@@ -122,6 +126,9 @@ namespace PELVORIO.Boundary
         {
             shownItems.Clear();
             itemList.Items.Clear();
+            pictureBox1.Image = null;
+            infoLabel.Text = "";
+            commentBox.Text = "";
             IContainer container = SelectedContainer();
             if (container == null)
                 return;
@@ -137,9 +144,23 @@ namespace PELVORIO.Boundary
             if (item == null)
                 return;
             pictureBox1.Image = (Image)item.GetContent();
+            if (pictureBox1.Image == null)
+            {
+                MessageBox.Show("The file of picture " + item.GetName() + " is missing; it is removed from "
+                    + item.GetStudent().GetName() + ".");
+                item.GetStudent().RemoveCorruptItem(item);
+                treeView1_AfterSelect(this, null);
+                return;
+            }
             infoLabel.Text = "Student: " + item.GetStudent().GetName() + "\nCategory: " + item.GetCategory().GetName()
-                + "\nCreated: " + item.GetTime();
+                + "\nCreated: " + item.GetTime() + "\nComment:";
             commentBox.Text = item.GetPermanentComment();
+        }
+        private void commentBox_TextChanged(Object sender, EventArgs e)
+        {
+            Item item = SelectedItem();
+            if (item != null)
+                item.SetPermanentComment(commentBox.Text);
         }
         #endregion
 
@@ -183,8 +204,51 @@ namespace PELVORIO.Boundary
             }
             populateTree();
         }
+        private void addPicture_Click(Object sender, EventArgs e)
+        {
+            OpenFileDialog fileDialog = new OpenFileDialog();
+            fileDialog.Filter = "JPEG pictures (*.jpg)|*.jpg";
+            if (fileDialog.ShowDialog() == DialogResult.OK)
+                AddPicture(fileDialog.FileName);
+        }
         #endregion
         #endregion
+
+        /// <summary>
+        /// Asks a category and a student, then files a copy of the picture under both. A folder or
+        /// Cancel at either step adds nothing.
+        /// </summary>
+        internal void AddPicture(string file)
+        {
+            TreeForm categoryForm = new TreeForm(TopNode("Category"), "categories");
+            string categoryPath = ChoosePath(categoryForm);
+            populateTree();
+            if (categoryPath == null)
+                return;
+            // Create New leaves the new category's name in newObjName, under the selected folder.
+            if (sys.isFolder(categoryPath) && categoryForm.newObjName != null)
+                categoryPath += "/" + categoryForm.newObjName;
+            if (sys.isFolder(categoryPath))
+                return;
+
+            // A student made with Create New is chosen in the form that opens again.
+            TreeForm studentForm;
+            string studentPath;
+            do
+            {
+                studentForm = new TreeForm(TopNode("Student"), "students");
+                studentPath = ChoosePath(studentForm);
+            } while (studentPath == null && studentForm.newObjName != null);
+            populateTree();
+            if (studentPath == null || sys.isFolder(studentPath))
+                return;
+
+            Item item = new Item(Path.GetFileNameWithoutExtension(file), file);
+            sys.GetCategory(categoryPath).Add(item);
+            sys.GetStudent(studentPath).Add(item);
+            treeView1.SelectedNode = FindNode(categoryPath);
+            itemList.SelectedIndex = shownItems.IndexOf(item);
+        }
 
         internal PELVORIO.Entity.System sys;
         /// <summary>
@@ -211,10 +275,36 @@ namespace PELVORIO.Boundary
         /// </summary>
         private TreeNode TopNode(string name)
         {
-            foreach (TreeNode node in treeView1.Nodes[0].Nodes)
+            foreach (TreeNode node in sys.GetTreeViewRoot().Nodes)
                 if (node.Text == name)
                     return node;
             return null;
+        }
+
+        /// <summary>
+        /// Shows the TreeForm and gives the path of the node chosen in it, or null when it was
+        /// cancelled. The choice is read as the form closes: Mono forgets it once the form is gone.
+        /// </summary>
+        private string ChoosePath(TreeForm form)
+        {
+            string path = null;
+            form.FormClosing += delegate
+            {
+                if (form.treeView1.SelectedNode != null)
+                    path = "System/" + form.treeView1.SelectedNode.FullPath;
+            };
+            return form.ShowDialog() == DialogResult.OK ? path : null;
+        }
+
+        /// <summary>
+        /// The node of the tree at the given path, such as "System/Category/Handwriting/November".
+        /// </summary>
+        private TreeNode FindNode(string path)
+        {
+            TreeNode node = treeView1.Nodes[0];
+            foreach (string name in path.Split('/').Skip(1))
+                node = node.Nodes.Cast<TreeNode>().First(child => child.Text.ToLower() == name.ToLower());
+            return node;
         }
 
         /// <summary>
