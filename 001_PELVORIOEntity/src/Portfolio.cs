@@ -308,7 +308,9 @@ namespace PELVORIO.Entity
                 FileStream fs = new FileStream(filePath, FileMode.Open);
                 BinaryFormatter formatter = new BinaryFormatter();
                 Items = (Dictionary<String, Item>)formatter.Deserialize(fs);
-                
+                IndexItems = new ArrayList((ICollection)Items.Values);
+                FileName = filename;
+
                 fs.Close();
             }
             catch (FileNotFoundException)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
@@ -17,12 +18,14 @@ namespace PELVORIO.Boundary
         private System.ComponentModel.IContainer components = null;
         internal MenuStrip menuStrip1;
         private ToolStripMenuItem fileMenu;
+        private ToolStripMenuItem portfolioMenu;
         private SplitContainer splitContainer1;
         internal TreeView treeView1;
         internal ListBox itemList;
         internal PictureBox pictureBox1;
         internal Label infoLabel;
         internal TextBox commentBox;
+        internal ListBox portfolioList;
 
         /// <summary>
         /// Clean up any resources being used.
@@ -45,12 +48,14 @@ namespace PELVORIO.Boundary
         {
             this.menuStrip1 = new MenuStrip();
             this.fileMenu = new ToolStripMenuItem("&File");
+            this.portfolioMenu = new ToolStripMenuItem("&Portfolio");
             this.splitContainer1 = new SplitContainer();
             this.treeView1 = new TreeView();
             this.itemList = new ListBox();
             this.pictureBox1 = new PictureBox();
             this.infoLabel = new Label();
             this.commentBox = new TextBox();
+            this.portfolioList = new ListBox();
             this.splitContainer1.Panel1.SuspendLayout();
             this.splitContainer1.Panel2.SuspendLayout();
             this.splitContainer1.SuspendLayout();
@@ -63,12 +68,21 @@ namespace PELVORIO.Boundary
             this.fileMenu.DropDownItems.Add("New &Student...", null, this.newStudent_Click);
             this.fileMenu.DropDownItems.Add("&Rename...", null, this.rename_Click);
             this.fileMenu.DropDownItems.Add("Add &Picture...", null, this.addPicture_Click);
+            this.menuStrip1.Items.Add(this.portfolioMenu);
+            this.portfolioMenu.DropDownItems.Add("&New", null, this.newPortfolio_Click);
+            this.portfolioMenu.DropDownItems.Add("&Add Picture", null, this.addToPortfolio_Click);
+            this.portfolioMenu.DropDownItems.Add("&Remove Picture", null, this.removeFromPortfolio_Click);
+            this.portfolioMenu.DropDownItems.Add("Move &Up", null, delegate { movePicture(-1); });
+            this.portfolioMenu.DropDownItems.Add("Move &Down", null, delegate { movePicture(1); });
+            this.portfolioMenu.DropDownItems.Add("&Save...", null, delegate { SavePortfolio(); });
+            this.portfolioMenu.DropDownItems.Add("&Open...", null, this.openPortfolio_Click);
             // 
             // splitContainer1
             // 
             this.splitContainer1.Dock = DockStyle.Fill;
             this.splitContainer1.Panel1.Controls.Add(this.treeView1);
             this.splitContainer1.Panel2.Controls.Add(this.pictureBox1);
+            this.splitContainer1.Panel2.Controls.Add(this.portfolioList);
             this.splitContainer1.Panel2.Controls.Add(this.itemList);
             this.splitContainer1.Panel2.Controls.Add(this.infoLabel);
             this.splitContainer1.Panel2.Controls.Add(this.commentBox);
@@ -87,6 +101,11 @@ namespace PELVORIO.Boundary
             this.itemList.Dock = DockStyle.Left;
             this.itemList.Width = 120;
             this.itemList.SelectedIndexChanged += new EventHandler(this.itemList_SelectedIndexChanged);
+            // 
+            // portfolioList
+            // 
+            this.portfolioList.Dock = DockStyle.Right;
+            this.portfolioList.Width = 120;
             // 
             // pictureBox1
             // 
@@ -113,6 +132,7 @@ namespace PELVORIO.Boundary
             this.MainMenuStrip = this.menuStrip1;
             this.Name = "MainWindow";
             this.Text = "PELVORIO";
+            this.FormClosing += new FormClosingEventHandler(this.MainWindow_FormClosing);
             this.splitContainer1.Panel1.ResumeLayout(false);
             this.splitContainer1.Panel2.ResumeLayout(false);
             this.splitContainer1.ResumeLayout(false);
@@ -211,8 +231,135 @@ namespace PELVORIO.Boundary
             if (fileDialog.ShowDialog() == DialogResult.OK)
                 AddPicture(fileDialog.FileName);
         }
+        private void newPortfolio_Click(Object sender, EventArgs e)
+        {
+            if (!SaveOrDropPortfolioChanges())
+                return;
+            IContainer container = SelectedContainer();
+            portfolio = container != null ? new Portfolio(container) : new Portfolio();
+            portfolioName = null;
+            portfolioChanged = portfolio.GetIndexItems().Count > 0;
+            showPortfolio();
+        }
+        private void addToPortfolio_Click(Object sender, EventArgs e)
+        {
+            Item item = SelectedItem();
+            if (item == null)
+                return;
+            try
+            {
+                portfolio.Add(item);
+                portfolioChanged = true;
+            }
+            catch (DuplicatedNameException ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+            showPortfolio();
+        }
+        private void removeFromPortfolio_Click(Object sender, EventArgs e)
+        {
+            if (portfolioList.SelectedIndex < 0)
+                return;
+            portfolio.Remove((Item)portfolio.GetIndexItems()[portfolioList.SelectedIndex]);
+            portfolioChanged = true;
+            showPortfolio();
+        }
+        private void movePicture(int step)
+        {
+            int index = portfolioList.SelectedIndex;
+            if (index < 0 || index + step < 0 || index + step >= portfolioList.Items.Count)
+                return;
+            ArrayList order = new ArrayList(portfolio.GetIndexItems());
+            object item = order[index];
+            order.RemoveAt(index);
+            order.Insert(index + step, item);
+            portfolio.ReorderItems(order);
+            portfolioChanged = true;
+            showPortfolio();
+            portfolioList.SelectedIndex = index + step;
+        }
+        private void openPortfolio_Click(Object sender, EventArgs e)
+        {
+            if (!SaveOrDropPortfolioChanges())
+                return;
+            TreeNode names = new TreeNode("Portfolio");
+            foreach (string name in sys.GetPortfolioNames())
+                names.Nodes.Add(name);
+            string path = ChoosePath(new TreeForm(names, "portfolio"));
+            if (path == null || path == "System/Portfolio")
+                return;
+            Portfolio opened = new Portfolio();
+            opened.Load(path.Substring("System/Portfolio/".Length));
+            portfolio = opened;
+            portfolioName = path.Substring("System/Portfolio/".Length);
+            portfolioChanged = false;
+            showPortfolio();
+        }
+        private void MainWindow_FormClosing(Object sender, FormClosingEventArgs e)
+        {
+            if (!SaveOrDropPortfolioChanges())
+                e.Cancel = true;
+        }
         #endregion
         #endregion
+
+        /// <summary>
+        /// Asks a name for the open portfolio and saves it; false when cancelled or refused.
+        /// </summary>
+        internal bool SavePortfolio()
+        {
+            InputForm nameForm = new InputForm("portfolio name");
+            nameForm.inputTextBox.Text = portfolioName;
+            if (nameForm.ShowDialog() != DialogResult.OK)
+                return false;
+            return SavePortfolio(nameForm.inputTextBox.Text);
+        }
+
+        private bool SavePortfolio(string name)
+        {
+            try
+            {
+                portfolio.SetName(name);
+            }
+            catch (InvailidNameException ex)
+            {
+                MessageBox.Show(ex.Message);
+                return false;
+            }
+            catch (ArgumentException)
+            {
+                MessageBox.Show("A portfolio named " + name + " already exists.");
+                return false;
+            }
+            portfolio.Save(name);
+            portfolioName = name;
+            portfolioChanged = false;
+            showPortfolio();
+            return true;
+        }
+
+        /// <summary>
+        /// While the open portfolio has unsaved changes, asks whether to save them: Yes saves, No
+        /// drops them. False when the user cancels, or the save does not happen.
+        /// </summary>
+        private bool SaveOrDropPortfolioChanges()
+        {
+            if (!portfolioChanged)
+                return true;
+            DialogResult answer = new YesNoCancelBox("The portfolio has changes that are not saved. Save them?").ShowDialog();
+            if (answer == DialogResult.Yes)
+                return portfolioName != null ? SavePortfolio(portfolioName) : SavePortfolio();
+            return answer == DialogResult.No;
+        }
+
+        private void showPortfolio()
+        {
+            portfolioList.Items.Clear();
+            foreach (Item item in portfolio.GetIndexItems())
+                portfolioList.Items.Add(item.GetName());
+            this.Text = portfolioName == null ? "PELVORIO" : "PELVORIO - " + portfolioName;
+        }
 
         /// <summary>
         /// Asks a category and a student, then files a copy of the picture under both. A folder or
@@ -255,6 +402,9 @@ namespace PELVORIO.Boundary
         /// The pictures listed in itemList, in the same order.
         /// </summary>
         private List<Item> shownItems = new List<Item>();
+        internal Portfolio portfolio = new Portfolio();
+        private string portfolioName;
+        private bool portfolioChanged;
 
         public MainWindow()
         {

@@ -1,0 +1,112 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using PELVORIO.Boundary;
+using PELVORIO.Entity;
+using Xunit;
+
+namespace PELVORIO.Tests
+{
+    public class PortfolioTests
+    {
+        /// <summary>A student with three pictures, and a window with that student selected.</summary>
+        static MainWindow StudentWithThreePictures()
+        {
+            var sys = Data.Fresh();
+            sys.AddFolder("System/Category", new Folder("Handwriting"));
+            sys.AddCategory("System/Category/Handwriting", new Category("November"));
+            sys.AddStudent("System/Student", new Student("Pupil One"));
+            foreach (string name in new[] { "a", "b", "c" })
+            {
+                Item item = new Item(name, Data.Jpeg(name, 40, 30));
+                sys.GetCategory("System/Category/Handwriting/November").Add(item);
+                sys.GetStudent("System/Student/Pupil One").Add(item);
+            }
+            MainWindow window = new MainWindow();
+            window.Show();
+            window.treeView1.SelectedNode = Dialogs.Find(window.treeView1.Nodes[0], "Student/Pupil One");
+            return window;
+        }
+
+        static string[] Listed(MainWindow window)
+        {
+            return window.portfolioList.Items.Cast<string>().ToArray();
+        }
+
+        [Fact]
+        public void APortfolioIsBuiltOrderedSavedAndOpenedAgainAfterARestart()
+        {
+            using (MainWindow window = StudentWithThreePictures())
+            {
+                Dialogs.Command(window, "&New");
+                Assert.Equal(new[] { "1", "2", "3" }, Listed(window));
+                window.portfolioList.SelectedIndex = 0;
+                Dialogs.Command(window, "Move &Down");
+                Dialogs.Command(window, "Move &Down");
+                window.portfolioList.SelectedIndex = 0;
+                Dialogs.Command(window, "&Remove Picture");
+                Assert.Equal(new[] { "3", "1" }, Listed(window));
+                Assert.Equal(new[] { "3", "1" }, window.portfolio.GetIndexItems().Cast<Item>().Select(i => i.GetName()));
+
+                var seen = Dialogs.Command(window, "&Save...", Dialogs.Type("Term 1"));
+                Assert.Single(seen);
+                Assert.True(File.Exists(Path.Combine(Data.Folder, "Data", "Portfolios", "Term 1")));
+                window.Close();
+            }
+
+            // SubMain saves the system when the main window closes.
+            PELVORIO.Entity.System.Instance().SaveSystem();
+            Data.Restart();
+            using (MainWindow window = new MainWindow())
+            {
+                window.Show();
+                Dialogs.Command(window, "&Open...", Dialogs.Pick("Term 1"));
+                Assert.Equal(new[] { "1", "3" }, Listed(window).OrderBy(n => n));
+
+                Assert.Single(Dialogs.Command(window, "&Save...", Dialogs.Type("Term 1")));
+                Assert.Equal(new[] { "Term 1" }, PELVORIO.Entity.System.Instance().GetPortfolioNames().Cast<string>());
+            }
+        }
+
+        [Fact]
+        public void AnEmptyOrTakenNameAndAPictureAddedTwiceGetTheirMessages()
+        {
+            using (MainWindow window = StudentWithThreePictures())
+            {
+                Dialogs.Command(window, "&New");
+                Dialogs.Command(window, "&Save...", Dialogs.Type("Term 1"));
+                Dialogs.Command(window, "&New");
+
+                var seen = Dialogs.Command(window, "&Save...", Dialogs.Type(""));
+                Assert.StartsWith("MessageBoxForm", seen[1]);
+                seen = Dialogs.Command(window, "&Save...", Dialogs.Type("term 1"));
+                Assert.StartsWith("MessageBoxForm", seen[1]);
+                Assert.Single(Directory.GetFiles(Path.Combine(Data.Folder, "Data", "Portfolios")));
+
+                window.itemList.SelectedIndex = 0;
+                seen = Dialogs.Command(window, "&Add Picture");
+                Assert.StartsWith("MessageBoxForm", seen.Single());
+                Assert.Equal(3, window.portfolioList.Items.Count);
+            }
+        }
+
+        [Theory]
+        [InlineData(DialogResult.Yes, 0, true)]
+        [InlineData(DialogResult.No, 0, false)]
+        [InlineData(DialogResult.Cancel, 3, false)]
+        public void NewWithUnsavedChangesAsksFirst(DialogResult answer, int picturesAfter, bool saved)
+        {
+            using (MainWindow window = StudentWithThreePictures())
+            {
+                Dialogs.Command(window, "&New");
+                window.treeView1.SelectedNode = window.treeView1.Nodes[0];
+
+                var seen = Dialogs.Command(window, "&New", form => form.DialogResult = answer, Dialogs.Type("Term 1"));
+
+                Assert.StartsWith("YesNoCancelBox", seen[0]);
+                Assert.Equal(picturesAfter, window.portfolioList.Items.Count);
+                Assert.Equal(saved, File.Exists(Path.Combine(Data.Folder, "Data", "Portfolios", "Term 1")));
+            }
+        }
+    }
+}
