@@ -9,6 +9,7 @@
 using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Printing;
+using System.Drawing.Drawing2D;
 
 namespace PELVORIO
 {
@@ -196,8 +197,9 @@ namespace PELVORIO
             // array of points is required to draw image properly
             Point[] imagePositionPoints ={pointOne, pointTwo, pointThree};
 
-            // Draw image on the page
-            e.Graphics.DrawImage(image, imagePositionPoints);
+            // Draw image on the page, as the rectangle the points span: on a printer page, Mono's
+            // libgdiplus stretches an image drawn by three points
+            e.Graphics.DrawImage(image, new Rectangle(pointOne.X, pointOne.Y, pointTwo.X - pointOne.X, pointThree.Y - pointOne.Y));
 
             // Allow drawing text 
             // Set to print only 1 item on one page
@@ -217,13 +219,12 @@ namespace PELVORIO
                 float fontAreaY = (float)i * printFont.GetHeight(e.Graphics);
                 int yPosition = (int)fontAreaY;
                 yPosition = yPosition + textAreaY;
-                e.Graphics.DrawString(lines[i], 
-                    printFont, 
-                    Brushes.Black, 
-                    (float)textAreaX, 
-                    (float)yPosition, 
-                    new StringFormat()
-                    );
+                // Filled as a path: on a printer page, Mono's libgdiplus draws a string at 100/72 of
+                // its place. The font's size in points becomes hundredths of an inch, the page's unit.
+                GraphicsPath linePath = new GraphicsPath();
+                linePath.AddString(lines[i], printFont.FontFamily, (int)printFont.Style, printFont.SizeInPoints * 100 / 72,
+                    new PointF((float)textAreaX, (float)yPosition), new StringFormat());
+                e.Graphics.FillPath(Brushes.Black, linePath);
             }
 
             // Process next item on queue after printing

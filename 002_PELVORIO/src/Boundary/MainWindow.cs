@@ -68,6 +68,7 @@ namespace PELVORIO.Boundary
             this.fileMenu.DropDownItems.Add("New &Student...", null, this.newStudent_Click);
             this.fileMenu.DropDownItems.Add("&Rename...", null, this.rename_Click);
             this.fileMenu.DropDownItems.Add("Add &Picture...", null, this.addPicture_Click);
+            this.fileMenu.DropDownItems.Add("Print P&ictures...", null, this.printPictures_Click);
             this.menuStrip1.Items.Add(this.portfolioMenu);
             this.portfolioMenu.DropDownItems.Add("&New", null, this.newPortfolio_Click);
             this.portfolioMenu.DropDownItems.Add("&Add Picture", null, this.addToPortfolio_Click);
@@ -76,6 +77,8 @@ namespace PELVORIO.Boundary
             this.portfolioMenu.DropDownItems.Add("Move &Down", null, delegate { movePicture(1); });
             this.portfolioMenu.DropDownItems.Add("&Save...", null, delegate { SavePortfolio(); });
             this.portfolioMenu.DropDownItems.Add("&Open...", null, this.openPortfolio_Click);
+            this.portfolioMenu.DropDownItems.Add("&Export to PowerPoint...", null, this.exportPortfolio_Click);
+            this.portfolioMenu.DropDownItems.Add("&Print...", null, delegate { portfolio.PrintPowerPoint(PortfolioInOrder()); });
             // 
             // splitContainer1
             // 
@@ -296,6 +299,20 @@ namespace PELVORIO.Boundary
             portfolioChanged = false;
             showPortfolio();
         }
+        private void exportPortfolio_Click(Object sender, EventArgs e)
+        {
+            SaveFileDialog fileDialog = new SaveFileDialog();
+            if (fileDialog.ShowDialog() == DialogResult.OK)
+                portfolio.ExportToPowerPoint(PortfolioInOrder(), fileDialog.FileName);
+        }
+        private void printPictures_Click(Object sender, EventArgs e)
+        {
+            OutputToPrinter printer = new OutputToPrinter();
+            foreach (Item item in shownItems)
+                printer.addItem((Image)item.GetContent(), new string[] { item.GetStudent().GetName(),
+                    item.GetCategory().GetName(), "Created: " + item.GetTime(), "Comment: " + item.GetPermanentComment() });
+            printer.print();
+        }
         private void MainWindow_FormClosing(Object sender, FormClosingEventArgs e)
         {
             if (!SaveOrDropPortfolioChanges())
@@ -351,6 +368,14 @@ namespace PELVORIO.Boundary
             if (answer == DialogResult.Yes)
                 return portfolioName != null ? SavePortfolio(portfolioName) : SavePortfolio();
             return answer == DialogResult.No;
+        }
+
+        /// <summary>
+        /// The open portfolio's pictures in their order.
+        /// </summary>
+        internal List<Item> PortfolioInOrder()
+        {
+            return portfolio.GetIndexItems().Cast<Item>().ToList();
         }
 
         private void showPortfolio()
