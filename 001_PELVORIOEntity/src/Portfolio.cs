@@ -286,6 +286,10 @@ namespace PELVORIO.Entity
             String filePath = SystemConfig.Instance().GetSaveDirectoryPath()+Path.DirectorySeparatorChar+ SystemConfig.Instance().GetPortfolioDirectoryName()+ Path.DirectorySeparatorChar + filename;
             
             
+            // The pictures are kept in their order, which Load gives back.
+            Items = new Dictionary<String, Item>();
+            foreach (Item item in IndexItems)
+                Items.Add(item.GetName().ToLower(), item);
             FileStream fs = new FileStream(filePath, FileMode.Create);
             BinaryFormatter formatter = new BinaryFormatter();
             formatter.Serialize(fs, Items);

@@ -61,7 +61,7 @@ namespace PELVORIO.Tests
             {
                 window.Show();
                 Dialogs.Command(window, "&Open...", Dialogs.Pick("Term 1"));
-                Assert.Equal(new[] { "1", "3" }, Listed(window).OrderBy(n => n));
+                Assert.Equal(new[] { "3", "1" }, Listed(window));
 
                 Assert.Single(Dialogs.Command(window, "&Save...", Dialogs.Type("Term 1")));
                 Assert.Equal(new[] { "Term 1" }, PELVORIO.Entity.System.Instance().GetPortfolioNames().Cast<string>());
