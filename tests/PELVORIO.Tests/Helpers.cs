@@ -40,6 +40,33 @@ namespace PELVORIO.Tests
             type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
+        /// <summary>A new system with the subject Handwriting, its category November and the student Pupil One.</summary>
+        public static PELVORIO.Entity.System Tree()
+        {
+            var sys = Fresh();
+            sys.AddFolder("System/Category", new PELVORIO.Entity.Folder("Handwriting"));
+            sys.AddCategory("System/Category/Handwriting", new PELVORIO.Entity.Category("November"));
+            sys.AddStudent("System/Student", new PELVORIO.Entity.Student("Pupil One"));
+            return sys;
+        }
+
+        /// <summary>A new picture filed under November and Pupil One.</summary>
+        public static PELVORIO.Entity.Item Picture(string name)
+        {
+            var sys = PELVORIO.Entity.System.Instance();
+            PELVORIO.Entity.Item item = new PELVORIO.Entity.Item(name, Jpeg(name, 40, 30));
+            sys.GetCategory("System/Category/Handwriting/November").Add(item);
+            sys.GetStudent("System/Student/Pupil One").Add(item);
+            return item;
+        }
+
+        public static PELVORIO.Boundary.MainWindow Window()
+        {
+            PELVORIO.Boundary.MainWindow window = new PELVORIO.Boundary.MainWindow();
+            window.Show();
+            return window;
+        }
+
         public static string Jpeg(string name, int width, int height)
         {
             string file = Path.Combine(Folder, name + ".jpg");

@@ -16,19 +16,10 @@ namespace PELVORIO.Tests
     {
         static MainWindow PortfolioOfThreePictures()
         {
-            var sys = Data.Fresh();
-            sys.AddFolder("System/Category", new Folder("Handwriting"));
-            sys.AddCategory("System/Category/Handwriting", new Category("November"));
-            sys.AddStudent("System/Student", new Student("Pupil One"));
+            Data.Tree();
             foreach (string name in new[] { "a", "b", "c" })
-            {
-                Item item = new Item(name, Data.Jpeg(name, 40, 30));
-                item.SetPermanentComment("comment " + name);
-                sys.GetCategory("System/Category/Handwriting/November").Add(item);
-                sys.GetStudent("System/Student/Pupil One").Add(item);
-            }
-            MainWindow window = new MainWindow();
-            window.Show();
+                Data.Picture(name).SetPermanentComment("comment " + name);
+            MainWindow window = Data.Window();
             window.treeView1.SelectedNode = Dialogs.Find(window.treeView1.Nodes[0], "Category/Handwriting/November");
             Dialogs.Command(window, "&New");
             window.portfolioList.SelectedIndex = 0;

@@ -9,27 +9,11 @@ namespace PELVORIO.Tests
 {
     public class PictureTests
     {
-        static PELVORIO.Entity.System Tree()
-        {
-            var sys = Data.Fresh();
-            sys.AddFolder("System/Category", new Folder("Handwriting"));
-            sys.AddCategory("System/Category/Handwriting", new Category("November"));
-            sys.AddStudent("System/Student", new Student("Pupil One"));
-            return sys;
-        }
-
-        static MainWindow Open()
-        {
-            MainWindow window = new MainWindow();
-            window.Show();
-            return window;
-        }
-
         [Fact]
         public void AddPictureCopiesTheFileAsTheNextNumberAndFilesItUnderTheCategoryAndStudent()
         {
-            var sys = Tree();
-            using (MainWindow window = Open())
+            var sys = Data.Tree();
+            using (MainWindow window = Data.Window())
             {
                 var seen = Dialogs.Answer(() => window.AddPicture(Data.Jpeg("wide", 40, 30)),
                     Dialogs.Pick("Handwriting/November"), Dialogs.Pick("Pupil One"));
@@ -46,8 +30,8 @@ namespace PELVORIO.Tests
         [Fact]
         public void ACategoryAndAStudentMadeWithCreateNewTakeThePicture()
         {
-            var sys = Tree();
-            using (MainWindow window = Open())
+            var sys = Data.Tree();
+            using (MainWindow window = Data.Window())
             {
                 Dialogs.Answer(() => window.AddPicture(Data.Jpeg("tall", 30, 40)),
                     Dialogs.CreateNew("Handwriting"), Dialogs.Type("December"),
@@ -64,8 +48,8 @@ namespace PELVORIO.Tests
         [InlineData(true, "")]
         public void CancelOrAFolderAtEitherStepAddsNothingAndCopiesNoFile(bool pickCategory, string student)
         {
-            var sys = Tree();
-            using (MainWindow window = Open())
+            var sys = Data.Tree();
+            using (MainWindow window = Data.Window())
             {
                 var category = pickCategory ? Dialogs.Pick("Handwriting/November") : Dialogs.Pick("Handwriting");
                 var studentAnswer = student == null ? Dialogs.Close : Dialogs.Pick(student);
@@ -80,8 +64,8 @@ namespace PELVORIO.Tests
         [Fact]
         public void ATypedCommentIsKeptWithTheSystem()
         {
-            var sys = Tree();
-            using (MainWindow window = Open())
+            var sys = Data.Tree();
+            using (MainWindow window = Data.Window())
             {
                 Dialogs.Answer(() => window.AddPicture(Data.Jpeg("wide", 40, 30)),
                     Dialogs.Pick("Handwriting/November"), Dialogs.Pick("Pupil One"));
@@ -96,8 +80,8 @@ namespace PELVORIO.Tests
         [Fact]
         public void APictureWhoseFileIsGoneGetsAMessageAndIsDroppedFromItsStudent()
         {
-            var sys = Tree();
-            using (MainWindow window = Open())
+            var sys = Data.Tree();
+            using (MainWindow window = Data.Window())
             {
                 Dialogs.Answer(() => window.AddPicture(Data.Jpeg("wide", 40, 30)),
                     Dialogs.Pick("Handwriting/November"), Dialogs.Pick("Pupil One"));

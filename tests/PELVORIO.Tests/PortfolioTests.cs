@@ -12,18 +12,10 @@ namespace PELVORIO.Tests
         /// <summary>A student with three pictures, and a window with that student selected.</summary>
         static MainWindow StudentWithThreePictures()
         {
-            var sys = Data.Fresh();
-            sys.AddFolder("System/Category", new Folder("Handwriting"));
-            sys.AddCategory("System/Category/Handwriting", new Category("November"));
-            sys.AddStudent("System/Student", new Student("Pupil One"));
+            Data.Tree();
             foreach (string name in new[] { "a", "b", "c" })
-            {
-                Item item = new Item(name, Data.Jpeg(name, 40, 30));
-                sys.GetCategory("System/Category/Handwriting/November").Add(item);
-                sys.GetStudent("System/Student/Pupil One").Add(item);
-            }
-            MainWindow window = new MainWindow();
-            window.Show();
+                Data.Picture(name);
+            MainWindow window = Data.Window();
             window.treeView1.SelectedNode = Dialogs.Find(window.treeView1.Nodes[0], "Student/Pupil One");
             return window;
         }
@@ -57,9 +49,8 @@ namespace PELVORIO.Tests
             // SubMain saves the system when the main window closes.
             PELVORIO.Entity.System.Instance().SaveSystem();
             Data.Restart();
-            using (MainWindow window = new MainWindow())
+            using (MainWindow window = Data.Window())
             {
-                window.Show();
                 Dialogs.Command(window, "&Open...", Dialogs.Pick("Term 1"));
                 Assert.Equal(new[] { "3", "1" }, Listed(window));
 

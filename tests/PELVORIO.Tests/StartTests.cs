@@ -55,13 +55,8 @@ namespace PELVORIO.Tests
         [Fact]
         public void TheTreeAndPicturesAreThereAgainAfterARestartAndNumberingGoesOn()
         {
-            var sys = Data.Fresh();
-            sys.AddFolder("System/Category", new Folder("Handwriting"));
-            sys.AddCategory("System/Category/Handwriting", new Category("November"));
-            sys.AddStudent("System/Student", new Student("Pupil One"));
-            Item item = new Item("first", Data.Jpeg("first", 40, 30));
-            sys.GetCategory("System/Category/Handwriting/November").Add(item);
-            sys.GetStudent("System/Student/Pupil One").Add(item);
+            var sys = Data.Tree();
+            Data.Picture("first");
             sys.SaveSystem();
 
             sys = Data.Restart();
@@ -74,17 +69,10 @@ namespace PELVORIO.Tests
         [Fact]
         public void PickingACategoryListsItsPicturesAndPickingOneShowsIt()
         {
-            var sys = Data.Fresh();
-            sys.AddFolder("System/Category", new Folder("Handwriting"));
-            sys.AddCategory("System/Category/Handwriting", new Category("November"));
-            sys.AddStudent("System/Student", new Student("Pupil One"));
-            Item item = new Item("first", Data.Jpeg("first", 40, 30));
-            item.SetPermanentComment("neat");
-            sys.GetCategory("System/Category/Handwriting/November").Add(item);
-            sys.GetStudent("System/Student/Pupil One").Add(item);
+            Data.Tree();
+            Data.Picture("first").SetPermanentComment("neat");
 
-            MainWindow window = new MainWindow();
-            window.Show();
+            MainWindow window = Data.Window();
             window.treeView1.SelectedNode = Dialogs.Find(window.treeView1.Nodes[0], "Category/Handwriting/November");
             Assert.Equal(new object[] { "1" }, window.itemList.Items.Cast<object>());
             window.itemList.SelectedIndex = 0;

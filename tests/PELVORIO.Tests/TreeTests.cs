@@ -7,13 +7,6 @@ namespace PELVORIO.Tests
 {
     public class TreeTests
     {
-        static MainWindow Open()
-        {
-            MainWindow window = new MainWindow();
-            window.Show();
-            return window;
-        }
-
         static void Select(MainWindow window, string path)
         {
             window.treeView1.SelectedNode = Dialogs.Find(window.treeView1.Nodes[0], path);
@@ -23,7 +16,7 @@ namespace PELVORIO.Tests
         public void NewCategoryMakesASubjectOnTheCategoryFolderAndACategoryInsideIt()
         {
             var sys = Data.Fresh();
-            using (MainWindow window = Open())
+            using (MainWindow window = Data.Window())
             {
                 Dialogs.Command(window, "New &Category...", Dialogs.CreateNew(""), Dialogs.Type("Handwriting"));
                 Dialogs.Command(window, "New &Category...", Dialogs.CreateNew("Handwriting"), Dialogs.Type("November"));
@@ -38,7 +31,7 @@ namespace PELVORIO.Tests
         public void NewStudentMakesAStudent()
         {
             var sys = Data.Fresh();
-            using (MainWindow window = Open())
+            using (MainWindow window = Data.Window())
             {
                 Dialogs.Command(window, "New &Student...", Dialogs.CreateNew(""), Dialogs.Type("Pupil One"));
 
@@ -55,7 +48,7 @@ namespace PELVORIO.Tests
         {
             var sys = Data.Fresh();
             sys.AddStudent("System/Student", new Student("Pupil One"));
-            using (MainWindow window = Open())
+            using (MainWindow window = Data.Window())
             {
                 var seen = Dialogs.Command(window, "New &Student...", Dialogs.CreateNew(""), Dialogs.Type(name));
 
@@ -68,11 +61,8 @@ namespace PELVORIO.Tests
         [Fact]
         public void RenamingAFolderKeepsItsCategoriesAndRenamingACategoryOrStudentShowsTheNewName()
         {
-            var sys = Data.Fresh();
-            sys.AddFolder("System/Category", new Folder("Handwriting"));
-            sys.AddCategory("System/Category/Handwriting", new Category("November"));
-            sys.AddStudent("System/Student", new Student("Pupil One"));
-            using (MainWindow window = Open())
+            var sys = Data.Tree();
+            using (MainWindow window = Data.Window())
             {
                 Select(window, "Category/Handwriting");
                 Assert.Empty(Dialogs.Command(window, "&Rename...", Dialogs.Type("Writing")).Skip(1));
@@ -97,13 +87,10 @@ namespace PELVORIO.Tests
         [InlineData("Student/Pupil One", "Ann-Marie")]
         public void ARefusedNewNameGetsAMessageAndTheTreeStaysAsItWas(string path, string newName)
         {
-            var sys = Data.Fresh();
-            sys.AddFolder("System/Category", new Folder("Handwriting"));
+            var sys = Data.Tree();
             sys.AddFolder("System/Category", new Folder("Drawings"));
-            sys.AddCategory("System/Category/Handwriting", new Category("November"));
-            sys.AddStudent("System/Student", new Student("Pupil One"));
             sys.AddStudent("System/Student", new Student("Pupil Two"));
-            using (MainWindow window = Open())
+            using (MainWindow window = Data.Window())
             {
                 Select(window, path);
                 var seen = Dialogs.Command(window, "&Rename...", Dialogs.Type(newName));
