@@ -187,15 +187,12 @@ namespace PELVORIO
             pointTwoY = topMargin;
             pointThreeX = leftMargin;
             pointThreeY = topMargin + imgHeight;
-            // DrawImage takes the upper-left, upper-right and lower-left corners, so these three
-            // points give an unrotated rectangle; in the 400 by 300 example they are (85,85),
+            // These are the image's upper-left, upper-right and lower-left corners, an unrotated
+            // rectangle; in the 400 by 300 example they are (85,85),
             // (765,85) and (85,595).
             pointOne = new Point(pointOneX, pointOneY);
             pointTwo = new Point(pointTwoX, pointTwoY);
             pointThree = new Point(pointThreeX, pointThreeY);
-
-            // array of points is required to draw image properly
-            Point[] imagePositionPoints ={pointOne, pointTwo, pointThree};
 
             // Draw image on the page, as the rectangle the points span: on a printer page, Mono's
             // libgdiplus stretches an image drawn by three points
