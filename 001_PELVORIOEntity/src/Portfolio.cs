@@ -50,7 +50,7 @@ namespace PELVORIO.Entity
             Items= new Dictionary<String, Item>();
             IndexItems = new ArrayList();
             foreach (Item i in items) {
-                Items.Add(i.GetName(), i);
+                Items.Add(i.GetName().ToLower(), i);
                 IndexItems.Add(i);
             }
         }
@@ -64,7 +64,7 @@ namespace PELVORIO.Entity
 
             foreach (Item i in items)
             {
-                Items.Add(i.GetName(), i);
+                Items.Add(i.GetName().ToLower(), i);
                 IndexItems.Add(i);
             }
         }
@@ -133,6 +133,12 @@ namespace PELVORIO.Entity
             catch(DuplicatedNameException dnex) {
                 throw dnex;
             }
+            finally {
+                // A refused new name leaves the old one in the system's list.
+                if (this.FileName != null && this.FileName != newName) {
+                    system.AddPortfolioName(this.FileName);
+                }
+            }
         }
 
         /// <summary>
@@ -140,7 +146,7 @@ namespace PELVORIO.Entity
         /// </summary>
         public void PrintPowerPoint()
         {
-            PrintPowerPoint(Items.Values);
+            PrintPowerPoint(IndexItems.Cast<Item>().ToList());
         }
 
         /// <summary>
@@ -240,7 +246,7 @@ namespace PELVORIO.Entity
         /// <param name="name">The name of the file with which to save the PowerPoint</param>
         public void ExportPowerPoint(string name)
         {
-            ExportToPowerPoint(Items.Values, name);
+            ExportToPowerPoint(IndexItems.Cast<Item>().ToList(), name);
         }
 
         /// <summary>
@@ -304,12 +310,13 @@ namespace PELVORIO.Entity
         /// <exception cref="ArgumentException">If something really chilling has happened</exception>
         public void Load(String filename)
         {
+            FileStream fs = null;
             try
             {
                 String localAppData = global::System.Environment.GetFolderPath(global::System.Environment.SpecialFolder.Personal);
                 String filePath = SystemConfig.Instance().GetSaveDirectoryPath() + Path.DirectorySeparatorChar + SystemConfig.Instance().GetPortfolioDirectoryName()+Path.DirectorySeparatorChar+ filename;
 
-                FileStream fs = new FileStream(filePath, FileMode.Open);
+                fs = new FileStream(filePath, FileMode.Open);
                 BinaryFormatter formatter = new BinaryFormatter();
                 Items = (Dictionary<String, Item>)formatter.Deserialize(fs);
                 IndexItems = new ArrayList((ICollection)Items.Values);
@@ -325,6 +332,11 @@ namespace PELVORIO.Entity
             {
                 throw new ArgumentException("Argument exception thrown!");
                 
+            }
+            finally
+            {
+                if (fs != null)
+                    fs.Close();
             }
 
         }

@@ -67,18 +67,36 @@ namespace PELVORIO.Tests
                 Dialogs.Command(window, "&New");
                 Dialogs.Command(window, "&Save...", Dialogs.Type("Term 1"));
                 Dialogs.Command(window, "&New");
+                Dialogs.Command(window, "&Save...", Dialogs.Type("Term 2"));
 
                 var seen = Dialogs.Command(window, "&Save...", Dialogs.Type(""));
                 Assert.StartsWith("MessageBoxForm", seen[1]);
                 seen = Dialogs.Command(window, "&Save...", Dialogs.Type("term 1"));
                 Assert.StartsWith("MessageBoxForm", seen[1]);
-                Assert.Single(Directory.GetFiles(Path.Combine(Data.Folder, "Data", "Portfolios")));
+                Assert.Equal(2, Directory.GetFiles(Path.Combine(Data.Folder, "Data", "Portfolios")).Length);
+                // A refused name leaves the portfolio listed under its old one.
+                Assert.Equal(new[] { "Term 1", "Term 2" }, PELVORIO.Entity.System.Instance().GetPortfolioNames().Cast<string>().OrderBy(n => n));
 
                 window.itemList.SelectedIndex = 0;
                 seen = Dialogs.Command(window, "&Add Picture");
                 Assert.StartsWith("MessageBoxForm", seen.Single());
                 Assert.Equal(3, window.portfolioList.Items.Count);
             }
+        }
+
+        [Fact]
+        public void APortfolioOfACategoryFindsItsPicturesWhateverTheCaseOfTheirNames()
+        {
+            var sys = Data.Tree();
+            Data.Picture("a");
+            // A picture already in Data/Images keeps the name it is given.
+            Item named = new Item("Best", (object)Path.Combine(Data.Folder, "Data", "Images", "1.jpg"));
+            sys.GetCategory("System/Category/Handwriting/November").Add(named);
+
+            Portfolio portfolio = new Portfolio(sys.GetCategory("System/Category/Handwriting/November"));
+            Assert.Throws<DuplicatedNameException>(() => portfolio.Add(named));
+            portfolio.Remove(named);
+            Assert.Single(portfolio.GetIndexItems());
         }
 
         [Theory]
