@@ -117,6 +117,10 @@ namespace PELVORIO.Entity{
                     this.TimeCreated = DateTime.Now;
                     this.Name = name;
                 }
+                else {
+                    this.SetContentLink(".jpg");
+                    File.Copy((String)content, this.ContentLink);
+                }
                 this.TimeCreated = DateTime.Now;
                 this.SetContent(content);
                 return;

@@ -64,7 +64,7 @@ namespace PELVORIO.Entity
             ArrayList dirName = new ArrayList();
             foreach (DirectoryInfo dir in dirs)
             {
-                dirName.Add(dir.ToString().ToLower());
+                dirName.Add(dir.FullName.ToLower());
             }
             if (dirName.Contains(this.SaveDirectoryPath.ToLower()))
             {
@@ -73,7 +73,7 @@ namespace PELVORIO.Entity
                 ArrayList dirName2 = new ArrayList();
                 foreach (DirectoryInfo dir in dirs2)
                 {
-                    dirName2.Add(dir.ToString().ToLower());
+                    dirName2.Add(dir.Name.ToLower());
                 }
                 if (dirName2.Contains(this.SerializableDircetoryName.ToLower()) && dirName2.Contains(this.ItemContentDirectoryName.ToLower()))
                 {

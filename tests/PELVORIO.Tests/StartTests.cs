@@ -64,6 +64,8 @@ namespace PELVORIO.Tests
             Assert.Equal("1", sys.GetStudent("System/Student/Pupil One").GetItems().Single().GetName());
             Assert.Equal("2", new Item("second", Data.Jpeg("second", 30, 40)).GetName());
             Assert.True(File.Exists(Path.Combine(Data.Folder, "Data", "Images", "2.jpg")));
+            Assert.Equal("3", new Item("third", (object)Data.Jpeg("third", 30, 40)).GetName());
+            Assert.True(SystemConfig.Instance().IsStorageStructure(Data.Folder));
         }
 
         [Fact]
