@@ -15,7 +15,7 @@ namespace PELVORIO.Entity{
 		/// PUBLIC CONSTRUCTORS
 		/// </summary>
 		public Category(String name):base(name){
-			Items = new Dictionary<String,Item>();
+			Items = new Dictionary<String,Item>(StringComparer.OrdinalIgnoreCase);
 		}
 		
 		/// <summary>

@@ -22,7 +22,7 @@ namespace PELVORIO.Entity
                 throw new InvailidNameException("Student name cannot contain invalid characters");
             }
 
-            Items = new Dictionary<string, Item>();
+            Items = new Dictionary<string, Item>(StringComparer.OrdinalIgnoreCase);
         }
 
         public void SetName(string parentPath, string givenName)

@@ -273,6 +273,7 @@ namespace PELVORIO.Entity
 
         private bool LoadSystem()
         {
+            FileStream filestrm = null;
             try
             {
                 String directory = SystemConfig.Instance().GetSaveDirectoryPath();
@@ -293,7 +294,7 @@ namespace PELVORIO.Entity
 
 
                 string saveDirectory = SavePath.GetSaveSerializablePath() + Path.DirectorySeparatorChar + root.GetName();
-                FileStream filestrm = new FileStream(saveDirectory, FileMode.Open);
+                filestrm = new FileStream(saveDirectory, FileMode.Open);
                 BinaryFormatter binaryfmt = new BinaryFormatter();
                 TreeNodes = (Hashtable)binaryfmt.Deserialize(filestrm);
                 filestrm.Close();
@@ -312,6 +313,7 @@ namespace PELVORIO.Entity
             }
             catch (InvalidCastException)
             {
+                return false;
             }
             catch (FileNotFoundException)
             {
@@ -324,6 +326,11 @@ namespace PELVORIO.Entity
             catch (Exception)
             {
                 return false;
+            }
+            finally
+            {
+                if (filestrm != null)
+                    filestrm.Close();
             }
             return true;
         } 
