@@ -5,6 +5,7 @@
  * the program. Closing the main window saves its data through the window's sys object.
  */
 using System;
+using System.Configuration;
 using System.Windows.Forms;
 
 namespace PELVORIO.Boundary
@@ -55,13 +56,15 @@ namespace PELVORIO.Boundary
         }
 
         // Checks if the teacher has entered the correct password. 
-        // For demonstration purposes, the program only checks for one username/password pair.
+        // The program checks for one username/password pair, the settings LoginUser and LoginPassword
+        // of PELVORIO.exe.config.
         internal static void validateLogin(object sender, System.ComponentModel.CancelEventArgs e)
         {
             InputForm loginForm = (InputForm)sender;
             // Cancelling returns without opening anything, so the dialog closes and Main finishes.
             if (loginForm.DialogResult == DialogResult.Cancel) return;
-            if (loginForm.inputTextBox.Text.Equals("Teacher") && loginForm.passwordBox.Text.Equals("password"))
+            if (loginForm.inputTextBox.Text.Equals(ConfigurationManager.AppSettings["LoginUser"])
+                && loginForm.passwordBox.Text.Equals(ConfigurationManager.AppSettings["LoginPassword"]))
             {
                 loginForm.Hide();
                 LoginSuccessful();
