@@ -53,11 +53,11 @@ namespace PELVORIO.Entity{
             return null;
         }
         internal void SetContentLink(String extension) {
-            SystemConfig s = SystemConfig.Instance();
-            String sas = s.GetSaveItemContentPath() + Path.DirectorySeparatorChar;
+            SystemConfig config = SystemConfig.Instance();
+            String directory = config.GetSaveItemContentPath() + Path.DirectorySeparatorChar;
             String name = System.Instance().getNumberImages().ToString();
             this.Name = name;
-            this.ContentLink = sas+Name + extension;
+            this.ContentLink = directory+Name + extension;
             System.Instance().incrementNumberImages();
         }
         public String GetContentLink() {
@@ -111,9 +111,9 @@ namespace PELVORIO.Entity{
         {
             if (content is String)
             {
-                FileInfo inform = new FileInfo((String)content);
-                if (File.Exists(SystemConfig.Instance().GetSaveItemContentPath() + Path.DirectorySeparatorChar+inform.Name)) {
-                    this.ContentLink = SystemConfig.Instance().GetSaveItemContentPath() + Path.DirectorySeparatorChar+inform.Name;
+                FileInfo fileInfo = new FileInfo((String)content);
+                if (File.Exists(SystemConfig.Instance().GetSaveItemContentPath() + Path.DirectorySeparatorChar+fileInfo.Name)) {
+                    this.ContentLink = SystemConfig.Instance().GetSaveItemContentPath() + Path.DirectorySeparatorChar+fileInfo.Name;
                     this.TimeCreated = DateTime.Now;
                     this.Name = name;
                 }

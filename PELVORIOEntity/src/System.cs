@@ -14,16 +14,16 @@ namespace PELVORIO.Entity
         private static System objectInstance;
         private IDictionary portfolioNames;
         private IDictionary TreeNodes;
-        private SystemConfig SavePath;
+        private SystemConfig config;
         private Folder root;
-        private string portFolioFilename;
+        private string portfolioNamesFileName;
         private string nextImageNumberFileName;
         private int nextImageNumber;
 
         protected System()
         {
-            SavePath = SystemConfig.Instance();
-            portFolioFilename = "PortfolioNames";
+            config = SystemConfig.Instance();
+            portfolioNamesFileName = "PortfolioNames";
             nextImageNumberFileName = "confdata";
             root = new Folder("System");
             if (!LoadSystem())
@@ -40,7 +40,7 @@ namespace PELVORIO.Entity
         private void setNextImageNumber()
         {
             nextImageNumber = 0;
-            string directoryPath = SavePath.GetSaveItemContentPath();
+            string directoryPath = config.GetSaveItemContentPath();
             Console.Error.WriteLine(directoryPath);
 
             DirectoryInfo d = new DirectoryInfo(directoryPath);
@@ -120,19 +120,19 @@ namespace PELVORIO.Entity
 
         public void SaveSystem()
         {
-            string saveDirectory = SavePath.GetSaveSerializablePath() + Path.DirectorySeparatorChar + root.GetName();
-            FileStream filestrm = new FileStream(saveDirectory, FileMode.Create);
+            string treeFile = config.GetSaveSerializablePath() + Path.DirectorySeparatorChar + root.GetName();
+            FileStream filestrm = new FileStream(treeFile, FileMode.Create);
             BinaryFormatter binaryfmt = new BinaryFormatter();
             binaryfmt.Serialize(filestrm, TreeNodes);
             filestrm.Close();
 
-            string confDirectory = SavePath.GetSaveSerializablePath() + Path.DirectorySeparatorChar + nextImageNumberFileName;
-            FileStream cstream = new FileStream(confDirectory, FileMode.Create);
+            string confFile = config.GetSaveSerializablePath() + Path.DirectorySeparatorChar + nextImageNumberFileName;
+            FileStream cstream = new FileStream(confFile, FileMode.Create);
             BinaryFormatter cfmt = new BinaryFormatter();
             binaryfmt.Serialize(cstream, TreeNodes);
             cstream.Close();
 
-            string saveFile = SavePath.GetSaveSerializablePath() + Path.DirectorySeparatorChar + portFolioFilename;
+            string saveFile = config.GetSaveSerializablePath() + Path.DirectorySeparatorChar + portfolioNamesFileName;
 
             FileStream filestrmFile = new FileStream(saveFile, FileMode.Create);
             BinaryFormatter binaryfmtFile = new BinaryFormatter();
@@ -293,19 +293,19 @@ namespace PELVORIO.Entity
                 }
 
 
-                string saveDirectory = SavePath.GetSaveSerializablePath() + Path.DirectorySeparatorChar + root.GetName();
-                filestrm = new FileStream(saveDirectory, FileMode.Open);
+                string treeFile = config.GetSaveSerializablePath() + Path.DirectorySeparatorChar + root.GetName();
+                filestrm = new FileStream(treeFile, FileMode.Open);
                 BinaryFormatter binaryfmt = new BinaryFormatter();
                 TreeNodes = (Hashtable)binaryfmt.Deserialize(filestrm);
                 filestrm.Close();
 
-                string confDirectory = SavePath.GetSaveSerializablePath() + Path.DirectorySeparatorChar + nextImageNumberFileName;
-                filestrm = new FileStream(confDirectory, FileMode.Open);
+                string confFile = config.GetSaveSerializablePath() + Path.DirectorySeparatorChar + nextImageNumberFileName;
+                filestrm = new FileStream(confFile, FileMode.Open);
                 binaryfmt = new BinaryFormatter();
                 TreeNodes = (Hashtable)binaryfmt.Deserialize(filestrm);
                 filestrm.Close();
 
-                string saveFile = SavePath.GetSaveSerializablePath() + Path.DirectorySeparatorChar + portFolioFilename; ;
+                string saveFile = config.GetSaveSerializablePath() + Path.DirectorySeparatorChar + portfolioNamesFileName; ;
                 filestrm = new FileStream(saveFile, FileMode.Open);
                 binaryfmt = new BinaryFormatter();
                 portfolioNames = (IDictionary)binaryfmt.Deserialize(filestrm);

@@ -11,7 +11,7 @@ namespace PELVORIO.Entity
     {
         private static SystemConfig instance;
         private String ItemContentDirectoryName;
-        private String SerializableDircetoryName;
+        private String SerializableDirectoryName;
         private String SaveDirectoryPath;
         private String PortfolioName;
 
@@ -24,7 +24,7 @@ namespace PELVORIO.Entity
         {
             this.SaveDirectoryPath =Path.Combine(Directory.GetCurrentDirectory(), "Data");
             this.ItemContentDirectoryName = "Images";
-            this.SerializableDircetoryName = "Serializable";
+            this.SerializableDirectoryName = "Serializable";
             this.PortfolioName = "Portfolios";
         }
 
@@ -75,7 +75,7 @@ namespace PELVORIO.Entity
                 {
                     dirName2.Add(dir.Name.ToLower());
                 }
-                if (dirName2.Contains(this.SerializableDircetoryName.ToLower()) && dirName2.Contains(this.ItemContentDirectoryName.ToLower()))
+                if (dirName2.Contains(this.SerializableDirectoryName.ToLower()) && dirName2.Contains(this.ItemContentDirectoryName.ToLower()))
                 {
                     return true;
                 }
@@ -97,7 +97,7 @@ namespace PELVORIO.Entity
         }
         public String GetSaveSerializablePath()
         {
-            return this.SaveDirectoryPath + Path.DirectorySeparatorChar + SerializableDircetoryName;
+            return this.SaveDirectoryPath + Path.DirectorySeparatorChar + SerializableDirectoryName;
         }
         public String GetSavePortfolioPath()
         {
@@ -121,13 +121,13 @@ namespace PELVORIO.Entity
         {
             return ItemContentDirectoryName;
         }
-        internal void SetSerializableDircetoryName(String name)
+        internal void SetSerializableDirectoryName(String name)
         {
-            this.SerializableDircetoryName = name;
+            this.SerializableDirectoryName = name;
         }
-        public String GetSerializableDircetoryName()
+        public String GetSerializableDirectoryName()
         {
-            return this.SerializableDircetoryName;
+            return this.SerializableDirectoryName;
         }
     }
 }

@@ -139,10 +139,10 @@ namespace PELVORIO.Boundary
             this.splitContainer1.Panel2.ResumeLayout(false);
             this.splitContainer1.ResumeLayout(false);
             this.ResumeLayout(false);
-            this.HelpRequested += new HelpEventHandler(this.Form2_HelpRequested);
+            this.HelpRequested += new HelpEventHandler(this.TreeForm_HelpRequested);
             this.PerformLayout();
         }
-        private void Form2_HelpRequested(object sender, HelpEventArgs hlpevent)
+        private void TreeForm_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
             Help.ShowHelp(this, @"c:\\pelvorio\\pelvorio.chm");        
         }
