@@ -116,16 +116,16 @@ namespace PELVORIO
         // Carry out the print job
         private void printDocument_PrintPage(object sender, PrintPageEventArgs e)
         {
-            Image image = (itemsArray[itemIndex]).getImage();
-            string[] lines = (itemsArray[itemIndex]).getLines();
+            Image image = itemsArray[itemIndex].getImage();
+            string[] lines = itemsArray[itemIndex].getLines();
 
             // Image variables
             int imgWidth = image.Width , imgHeight = image.Height;
-            double imgHeightDbl = (double)imgHeight, imgWidthDbl= (double)imgWidth;
+            double imgHeightDbl = imgHeight, imgWidthDbl= imgWidth;
 
             // Page variables
             int pageHeight = e.PageBounds.Height, pageWidth = e.PageBounds.Width;
-            double pageHeightDbl = (double)pageHeight, pageWidthDbl = (double)pageWidth;
+            double pageHeightDbl = pageHeight, pageWidthDbl = pageWidth;
 
             // Place image alongside left margin
             double pageMarginPct = 10.0;
@@ -149,7 +149,7 @@ namespace PELVORIO
                 leftMargin = (int)((pageMarginPct / 100.0) * pageWidthDbl);
                 topMargin = (int)((pageMarginPct / 100.0) * pageWidthDbl);
                 pageMargins = (int)((pageMarginPct / 100.0) * pageWidthDbl);
-                horizAreaForImg = (double)pageWidth - ((double)pageWidth * 2.0 * (pageMarginPct / 100.0));
+                horizAreaForImg = pageWidth - (pageWidth * 2.0 * (pageMarginPct / 100.0));
             }
             // Landscape orientation not supported
             else
@@ -213,14 +213,14 @@ namespace PELVORIO
                 // Each line sits one font height below the previous one; with a height of 20 units
                 // the third line (i = 2) is drawn 40 below textAreaY. Lines are not wrapped or
                 // carried onto another page.
-                float fontAreaY = (float)i * printFont.GetHeight(e.Graphics);
+                float fontAreaY = i * printFont.GetHeight(e.Graphics);
                 int yPosition = (int)fontAreaY;
                 yPosition = yPosition + textAreaY;
                 // Filled as a path: on a printer page, Mono's libgdiplus draws a string at 100/72 of
                 // its place. The font's size in points becomes hundredths of an inch, the page's unit.
                 GraphicsPath linePath = new GraphicsPath();
                 linePath.AddString(lines[i], printFont.FontFamily, (int)printFont.Style, printFont.SizeInPoints * 100 / 72,
-                    new PointF((float)textAreaX, (float)yPosition), new StringFormat());
+                    new PointF(textAreaX, yPosition), new StringFormat());
                 e.Graphics.FillPath(Brushes.Black, linePath);
             }
 

@@ -82,7 +82,6 @@ namespace PELVORIO.Entity{
  		/// is an invalid name for the container.</exception>
 		public void SetName(String parentPath, String newName){
             System system = System.Instance();
-            String oldFullPathName = parentPath + "/" + this.name;
             String newFullPathName = parentPath + "/" + newName;
             if(newName == null || newName.Equals("")) {
                 throw new InvailidNameException( "Empty names are not valid" );

@@ -102,8 +102,7 @@ namespace PELVORIO.Entity{
         /// </summary>
         /// <returns>The string representation of this node</returns>
 		public override string ToString() {
-			String s = "" + name;
-			return s;
+			return "" + name;
 		}
 
 	}

@@ -232,10 +232,10 @@ namespace PELVORIO.Entity
                 shape.Height = (float)(shape.Height * 0.8);
                 shape.Width = (float)(shape.Width * 0.8);
 
-                text1.Fill.ForeColor.RGB = (byte)(255) << 16 | (byte)(255) << 8 | (byte)(255) << 0;
-                text2.Fill.ForeColor.RGB = (byte)(255) << 16 | (byte)(255) << 8 | (byte)(255) << 0;
-                shape.Fill.ForeColor.RGB = (byte)(255) << 16 | (byte)(255) << 8 | (byte)(255) << 0;
-                text4.Fill.ForeColor.RGB = (byte)(255) << 16 | (byte)(255) << 8 | (byte)(255) << 0;
+                text1.Fill.ForeColor.RGB = 255 << 16 | 255 << 8 | 255 << 0;
+                text2.Fill.ForeColor.RGB = 255 << 16 | 255 << 8 | 255 << 0;
+                shape.Fill.ForeColor.RGB = 255 << 16 | 255 << 8 | 255 << 0;
+                text4.Fill.ForeColor.RGB = 255 << 16 | 255 << 8 | 255 << 0;
             }
             return p;
         }
@@ -278,7 +278,6 @@ namespace PELVORIO.Entity
         public void Save(String filename)
         {
             System system = System.Instance();
-            String localAppData = global::System.Environment.GetFolderPath(global::System.Environment.SpecialFolder.Personal);
             
             try
             {
@@ -313,7 +312,6 @@ namespace PELVORIO.Entity
             FileStream fs = null;
             try
             {
-                String localAppData = global::System.Environment.GetFolderPath(global::System.Environment.SpecialFolder.Personal);
                 String filePath = SystemConfig.Instance().GetSaveDirectoryPath() + Path.DirectorySeparatorChar + SystemConfig.Instance().GetPortfolioDirectoryName()+Path.DirectorySeparatorChar+ filename;
 
                 fs = new FileStream(filePath, FileMode.Open);

@@ -49,7 +49,7 @@ namespace PELVORIO.Entity
             foreach (FileInfo f in files)
             {
                 string fileName = f.Name;//Name is relative path 
-                Console.Error.WriteLine("Full Name" + f.FullName); ;
+                Console.Error.WriteLine("Full Name" + f.FullName);
                 Console.Error.WriteLine("Relative Name " + fileName); 
                 if (f.Name.Contains(".jpg"))
                 {
@@ -135,7 +135,6 @@ namespace PELVORIO.Entity
             string saveFile = config.GetSaveSerializablePath() + Path.DirectorySeparatorChar + portfolioNamesFileName;
 
             FileStream filestrmFile = new FileStream(saveFile, FileMode.Create);
-            BinaryFormatter binaryfmtFile = new BinaryFormatter();
             if (portfolioNames != null)
             {
                 cfmt.Serialize(filestrmFile, portfolioNames);
@@ -305,7 +304,7 @@ namespace PELVORIO.Entity
                 TreeNodes = (Hashtable)binaryfmt.Deserialize(filestrm);
                 filestrm.Close();
 
-                string saveFile = config.GetSaveSerializablePath() + Path.DirectorySeparatorChar + portfolioNamesFileName; ;
+                string saveFile = config.GetSaveSerializablePath() + Path.DirectorySeparatorChar + portfolioNamesFileName;
                 filestrm = new FileStream(saveFile, FileMode.Open);
                 binaryfmt = new BinaryFormatter();
                 portfolioNames = (IDictionary)binaryfmt.Deserialize(filestrm);

@@ -92,8 +92,7 @@ namespace PELVORIO.Boundary
         // When the mainForm is closed, it will save the student-subject matrix
         private static void mainForm_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
         {
-            MainWindow sender_MainWindow = (MainWindow)sender;
-            sender_MainWindow.sys.SaveSystem();
+            ((MainWindow)sender).sys.SaveSystem();
         }
 
     } // End class SubMain
